@@ -142,7 +142,6 @@ namespace UnityEngine {
 		public void SetBool (string name, bool value) { SetFloat (name, value ? 1 : 0); }
 		public float GetFloat (string name) { return parameters.GetValueOrDefault (name); }
 		public int GetInteger (string name) { return (int)GetFloat (name); }
-		public bool GetBool (string name) { return GetFloat (name) != 0; }
 	}
 
 	public class TextMesh : Component {
@@ -157,6 +156,5 @@ namespace UnityEngine {
 	public class Material {
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2> ();
 		public void SetTextureOffset (string name, Vector2 offset) { offsets [name] = offset; }
-		public Vector2 GetTextureOffset (string name) { return offsets.GetValueOrDefault (name); }
 	}
 }
