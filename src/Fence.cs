@@ -27,7 +27,7 @@ public class Fence : MonoBehaviour {
        }
 
        if(transform.position.z > zPosReset + (numberOfFences * length)){
-       transform.position =  new Vector3 (transform.position.x, transform.position.y, zPosReset);
+       transform.position -= new Vector3(0, 0, length * numberOfFences);
        }
 
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 public class MusicDontDetroy : MonoBehaviour {
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		// This keeps the object alive across level loads, including level restarts.
 		DontDestroyOnLoad(gameObject);
 	}

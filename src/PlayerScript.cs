@@ -247,12 +247,12 @@ public class PlayerScript : MonoBehaviour {
             // 0, neither branch runs.
             if (transform.position.x < 0)
             {
-                leanVector = new Vector3(leanVectorVelocity.x, 0, 0);
+                leanVector = new Vector3(leanVector.x, 0, 0);
                 leanVectorVelocity = new Vector3(leanVectorVelocity.x, 0, -Mathf.Abs(leanVectorVelocity.z * 2));
             }
             if (transform.position.x > 0)
             {
-                leanVector = new Vector3(leanVectorVelocity.x, 0, 0);
+                leanVector = new Vector3(leanVector.x, 0, 0);
                 leanVectorVelocity = new Vector3(leanVectorVelocity.x, 0, Mathf.Abs(leanVectorVelocity.z * 2));
             }
         }

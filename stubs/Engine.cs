@@ -62,7 +62,6 @@ namespace UnityEngine {
 				if (body && !body.isKinematic)
 					o.transform.position += body.velocity * Time.deltaTime;
 			}
-			StartNew ();
 			if (Application.levelToLoad >= 0)
 				Load (Application.levelToLoad);
 		}

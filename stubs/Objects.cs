@@ -26,6 +26,8 @@ namespace UnityEngine {
 			copy.transform = copy.GetComponent<Transform> ();
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
+			foreach (var b in copy.components.OfType<MonoBehaviour> ())
+				b.Call ("Awake");
 			return copy;
 		}
 

@@ -117,15 +117,18 @@ public class GameTests {
 	}
 
 	[Theory]
-	[InlineData ("Horizontal=-1 x30", "LeftWall")]
-	[InlineData ("Horizontal=1 x30", "RightWall")]
+	[InlineData ("Vertical=1 Horizontal=-1 x30", "LeftWall")]
+	[InlineData ("Vertical=1 Horizontal=1 x30", "RightWall")]
 	public void ASideWallTurnsTheLeanVelocityAway (string line, string wall) {
 		var player = Play ();
 		Game.Run (line);
 		float x = player.transform.position.x, before = player.leanVectorVelocity.z;
 		Assert.Equal (-Math.Sign (x), Math.Sign (before));
+		float lean = player.transform.rotation.eulerAngles.x;
 		Game.Run ("hit Player " + wall);
 		Assert.Equal (2 * before, -player.leanVectorVelocity.z, 4);
+		Game.Run ("");
+		Assert.InRange (player.transform.rotation.eulerAngles.x, lean, lean + 1);
 	}
 
 	[Fact]
